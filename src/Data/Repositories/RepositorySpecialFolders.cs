@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace StartComp.Data.Repositories
+{
+    /// <summary>
+    /// Fixed list of the user's, shared and system folders, rebuilt from the environment on every
+    /// read. Nothing is stored, so the write, delete and count members do nothing.
+    /// </summary>
+    public sealed class RepositorySpecialFolders : Interfaces.IRepository
+    {
+        private Guid repositoryGuid = Base.RepositoryInfo.GuidSpecialFolders;
+
+        public Guid RepositoryGuid
+        {
+            get
+            {
+                return repositoryGuid;
+            }
+        }
+
+        /// <summary>
+        /// The parameter is not read. The result always has fifteen entries in a fixed order: five
+        /// current-user folders (descriptor 0), five shared folders (1), then five system folders
+        /// (2).
+        /// </summary>
+        public Interfaces.IRepositoryItem[] ReadRepositoryItems(Guid? repositoryGuid = null)
+        {
+            List<Interfaces.IRepositoryItem> imem = new List<Interfaces.IRepositoryItem>();
+            string tmpPath;
+
+            // in ciò che segue, il parametro groupDescriptor ha i seguenti significati:
+            // 0: file utenti corrente
+            // 1: file utenti comuni
+            // 2: file sistema
+
+            // ************************************ ROOT: utente corrente ************************************
+
+            // Desktop
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+            // FileInfo here wraps a folder path, and building it does not check the disk.
+            // GetFolderPath returns an empty string for a folder the system does not define, and
+            // FileInfo throws ArgumentException on an empty path, so each entry needs its folder
+            // to be defined.
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop, 
+                new System.IO.FileInfo(tmpPath), 0));
+
+            // Documents
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
+                new System.IO.FileInfo(tmpPath), 0));
+
+            // Music
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
+                new System.IO.FileInfo(tmpPath), 0));
+
+            // Pictures
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
+                new System.IO.FileInfo(tmpPath), 0));
+
+            // Videos
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyVideos);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
+                new System.IO.FileInfo(tmpPath), 0));
+
+            // ************************************ ROOT: utente comune ************************************
+
+            // Desktop
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
+            // The shared entries reuse the current-user resource labels, so only the group
+            // descriptor tells the shared Desktop from the user's own.
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop,
+                new System.IO.FileInfo(tmpPath), 1));
+
+            // Documents
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
+                new System.IO.FileInfo(tmpPath), 1));
+
+            // Music
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonMusic);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
+                new System.IO.FileInfo(tmpPath), 1));
+
+            // Pictures
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonPictures);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
+                new System.IO.FileInfo(tmpPath), 1));
+
+            // Videos
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonVideos);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
+                new System.IO.FileInfo(tmpPath), 1));
+
+            // ************************************ ROOT: sistema ************************************
+
+            // Programs
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFiles,
+                new System.IO.FileInfo(tmpPath), 2));
+
+            // ProgramsX86
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
+            // On a 32-bit system the X86 folders resolve to the same paths as their plain
+            // counterparts, so two entries can carry one path.
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFilesX86,
+                new System.IO.FileInfo(tmpPath), 2));
+
+            // System
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystem,
+                new System.IO.FileInfo(tmpPath), 2));
+
+            // SystemX86
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.SystemX86);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystemX86,
+                new System.IO.FileInfo(tmpPath), 2));
+
+            // Windows
+            tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
+            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfWindows,
+                new System.IO.FileInfo(tmpPath), 2));
+
+            return imem.ToArray();
+        }
+
+        public void WriteRepositoryItem(Interfaces.IRepositoryItem repositoryItem)
+        { }
+
+        public void DeleteRepositoryItem(Interfaces.IRepositoryItem repositoryItem)
+        { }
+
+        /// <summary>
+        /// Returns 0 without building the folder list.
+        /// </summary>
+        public int ReadRepositoryItemCount()
+        {
+            return 0;
+        }
+    }
+}
