@@ -248,7 +248,7 @@ namespace StartComp.Controls
 			this.searchTextbox = new TextBox();
 			this.searchImage = new PictureBox();
 
-			searchImage.BeginInit();
+			((System.ComponentModel.ISupportInitialize)searchImage).BeginInit();
 			this.SuspendLayout();
 
 			// Update the textbox.
@@ -290,7 +290,7 @@ namespace StartComp.Controls
 			this.Cursor = Cursors.IBeam;
 			this.Size = new Size(150, 20);
 
-			searchImage.EndInit();
+			((System.ComponentModel.ISupportInitialize)searchImage).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

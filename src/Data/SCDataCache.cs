@@ -195,7 +195,7 @@ namespace StartComp.Data
                                 // Each entry uses its title and its first link only. A null feed
                                 // item leaves its slot null.
                                 temp[i] = new AllListViewItem(
-                                    new Data.ContainerItem.ContainerItem(item.Title.Text, item.Links[0].Uri));
+                                    new Data.RepositoryItems.RepositoryItem(item.Title.Text, item.Links[0].Uri));
                             }
                         }
                         this.CacheDict[cacheTag] = temp;

@@ -14,7 +14,6 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using StartComp.Data.Interfaces;
 using StartComp.Data.Repositories;
 using StartComp.Data.RepositoryItems;
-using StartComp.Data.Resources;
 using StartComp.Data.Base;
 using StartComp.Properties;
 using StartComp.UserInterface;
