@@ -525,7 +525,9 @@ namespace StartComp.Data
         {
             // Exports the whole StartComp tree, settings and groups together; OpenSubKey returns
             // null when nothing was ever saved.
-            using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(strgCompRegistryLocationVersion))
+            // Without the trailing backslash, which Mono keeps in the key's name, where it would
+            // escape the closing quote of regedit's argument.
+            using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(strgCompRegistryLocationVersion.TrimEnd('\\')))
             {
                 ExportKey(registryKey);
             }

@@ -201,7 +201,9 @@ namespace StartComp.Forms
 				if (settingsForm.ShowDialog(this) == DialogResult.OK)
 				{
 					ApplyConfiguration();
-					SwitchView(currentViewMode, UIPart.CommandPane | UIPart.ListView, false);
+					// A removed user group can't stay on show.
+					bool isGroupRemoved = currentViewMode == Repository.Custom && !configuration.UsrGroups.ContainsKey(currentUsrGroup);
+					SwitchView(isGroupRemoved ? configuration.StartupRepository : currentViewMode, UIPart.CommandPane | UIPart.ListView, false);
 				}
 			}
 		}

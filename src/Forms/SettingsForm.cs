@@ -47,7 +47,7 @@ namespace StartComp.Forms
 			MaximizeBox = false;
 			MinimizeBox = false;
 			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			AutoSize = true;
 			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			table.ColumnCount = 2;
@@ -95,7 +95,7 @@ namespace StartComp.Forms
 
 			AddRow(Resources.lbl_name, usrGroupNameBox);
 			AddRow("Icon (file,index)", usrGroupIconBox);
-			AddRow(string.Empty, CreateButtons(new[] { Resources.addItem, Resources.removeItem }, new EventHandler[] { AddUsrGroupClick, RemoveUsrGroupClick }));
+			AddRow(string.Empty, CreateButtons(new[] { "Add group", "Remove group" }, new EventHandler[] { AddUsrGroupClick, RemoveUsrGroupClick }));
 			AddRow(string.Empty, CreateButtons(new[] { "Export", Resources.wipeUserAndConfiguration }, new EventHandler[] { delegate { SCDataProvider.Export(); }, WipeClick }));
 
 			FlowLayoutPanel buttons = CreateButtons(new[] { Resources.ok, Resources.cancel }, new EventHandler[] { OkClick, delegate { DialogResult = DialogResult.Cancel; } });

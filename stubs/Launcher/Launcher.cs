@@ -1,6 +1,6 @@
 // Stand-in for the Windows 7 process that starts a program: runs the given .exe in its own
-// AppDomain where Environment.OSVersion reads Windows 7 SP1 (Win32NT 6.1.7601) and the
-// per-user Run key exists, as on every Windows 7 account.
+// AppDomain where Environment.OSVersion reads Windows 7 SP1 (Win32NT 6.1.7601) for the program's
+// start check and the per-user Run key exists, as on every Windows 7 account.
 using System;
 using System.IO;
 using System.Reflection;
@@ -72,7 +72,18 @@ namespace Win7Host
 				throw new MissingFieldException("System.Environment", "os");
 			}
 
+			// Mono's WinForms asks Environment.OSVersion too, and on Win32NT it draws text through
+			// Windows' GDI, which Mono lacks. So Windows 7 is reported only until the program first
+			// reads its resources, which it does after its start check and before any window.
+			OperatingSystem monoOs = Environment.OSVersion;
 			osField.SetValue(null, new OperatingSystem(PlatformID.Win32NT, new Version(6, 1, 7601, 0)));
+			domain.AssemblyLoad += (sender, e) =>
+			{
+				if (e.LoadedAssembly.GetName().Name == "System.Resources.Extensions")
+				{
+					osField.SetValue(null, monoOs);
+				}
+			};
 
 			Registry.CurrentUser.CreateSubKey(RunKey).Close();
 

@@ -344,7 +344,7 @@ namespace StartComp.Tests
 					Ui.Field<WinLikeListView>(settings, "groupsList").Items.Cast<ListViewItem>().First(item => item.Text == Resources.groupTxtGames).Checked = false;
 					Ui.Field<TextBox>(settings, "usrGroupNameBox").Text = "Tools";
 					Ui.Field<TextBox>(settings, "usrGroupIconBox").Text = "/nonexistent/icons.dll,0";
-					Ui.Find<Button>(settings, Resources.addItem).PerformClick();
+					Ui.Find<Button>(settings, "Add group").PerformClick();
 					settings.AcceptButton.PerformClick();
 				});
 				SendMessage(form, NativeMethods.WM_SYSCOMMAND, 260);
