@@ -277,6 +277,12 @@ namespace StartComp.Forms
 			{
 				PrepareUIForViewMode(toViewMode, new[] { new AllListViewItem(Resources.searchRetrieveText) });
 			}
+			else if (toViewMode == Repository.Feeds)
+			{
+				// The cached headlines on show are put into new list groups by the worker.
+				allListView.Items.Clear();
+				allListView.Groups.Clear();
+			}
 
 			worker.RunWorkerAsync(currentSearch);
 
@@ -485,7 +491,18 @@ namespace StartComp.Forms
 			{
 				worker.ReportProgress(0, new FeedUserState(providers[i].Value.Text, i + 1, providers.Length));
 				ListViewGroup group = new ListViewGroup(providers[i].Value.Text) { Tag = providers[i].Value };
-				foreach (AllListViewItem item in SCDataProvider.ReadFeedItems(providers[i].Key, refreshCache))
+				AllListViewItem[] items;
+				try
+				{
+					items = SCDataProvider.ReadFeedItems(providers[i].Key, refreshCache);
+				}
+				catch (Exception ex)
+				{
+					// A provider that can't be read keeps its group, so it can be edited or removed.
+					items = new[] { new AllListViewItem(string.Format(Resources.errorFeedsWorkerThread, ex.Message)) };
+				}
+
+				foreach (AllListViewItem item in items)
 				{
 					item.Group = group;
 					headlines.Add(item);

@@ -299,6 +299,14 @@ namespace StartComp.Tests
 				Assert.Equal("News", list.Items[0].Group.Header);
 				Assert.Equal(string.Format(Resources.waitFormFeedsContent, "News", 1, 1), progress);
 				Assert.Empty(Application.OpenForms.OfType<WaitForm>());
+
+				// Reloading while the cached headline is on show; an unreadable provider keeps its group.
+				AnswerItemDialog("Gone", new Uri(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml")).ToString());
+				Click(list, Resources.addFeed);
+				Ui.WaitFor(() => list.Groups.Count == 2);
+				Assert.Equal(new[] { "Gone", "News" }, list.Groups.Cast<ListViewGroup>().Select(g => g.Header));
+				Assert.StartsWith(string.Format(Resources.errorFeedsWorkerThread, string.Empty), list.Groups[0].Items[0].Text);
+				Assert.Equal("Release out", list.Groups[1].Items[0].Text);
 			});
 		}
 
