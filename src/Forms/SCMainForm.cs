@@ -54,6 +54,7 @@ namespace StartComp.Forms
 		private BingSearchEventArgs currentSearch;
 		private WaitForm waitForm;
 		private bool isFillingList;
+		private bool isDoubleClick;
 
 		public SCMainForm()
 		{
@@ -91,6 +92,9 @@ namespace StartComp.Forms
 			allListView.KeyDown += AllListViewKeyDown;
 			allListView.ColumnClick += AllListViewColumnClick;
 			allListView.ItemChecked += AllListViewItemChecked;
+			// A double-click opens an item and leaves its favorite box as it was.
+			allListView.MouseDown += delegate(object sender, MouseEventArgs e) { isDoubleClick = e.Clicks > 1; };
+			allListView.MouseUp += delegate { isDoubleClick = false; };
 
 			contextMenuStd = new ContextMenuStd(allListView, AddItemClick, EditItemClick, RemoveItemClick);
 			contextMenuNote = new ContextMenuNote(allListView, AddNoteClick, EditNoteClick, RemoveNoteClick);
@@ -707,6 +711,11 @@ namespace StartComp.Forms
 		{
 			RepositoryItem item = e.Item.Tag as RepositoryItem;
 			if (isFillingList || item == null || item.IsFavorite == e.Item.Checked) return;
+			if (isDoubleClick)
+			{
+				e.Item.Checked = item.IsFavorite;
+				return;
+			}
 
 			item.IsFavorite = e.Item.Checked;
 			WriteGroupItem(item);
