@@ -664,13 +664,13 @@ namespace StartComp.Forms
 		/// <summary>
 		/// Shows the item dialog; a chosen shortcut is stored as its target.
 		/// </summary>
-		private bool EditItem(string caption, RepositoryItem item)
+		private void EditItem(string caption, RepositoryItem item)
 		{
 			using (ItemDialog itemDialog = new ItemDialog(caption, Resources.lbl_path, Resources.openApplicationExe, false))
 			{
 				itemDialog.ItemName = item.Text;
 				itemDialog.ItemValue = item.ItemLink == null ? string.Empty : item.ItemLink.FullName;
-				if (itemDialog.ShowDialog(this) != DialogResult.OK) return false;
+				if (itemDialog.ShowDialog(this) != DialogResult.OK) return;
 
 				string path = itemDialog.ItemValue;
 				if (string.Equals(Path.GetExtension(path), ".lnk", StringComparison.OrdinalIgnoreCase))
@@ -682,7 +682,6 @@ namespace StartComp.Forms
 			}
 			WriteGroupItem(item);
 			SwitchView(currentViewMode, UIPart.ListView, false);
-			return true;
 		}
 
 		private void AddItemClick(object sender, EventArgs e)
@@ -725,13 +724,13 @@ namespace StartComp.Forms
 
 		#region Notes
 
-		private bool EditNote(string caption, RepositoryItemNotes note)
+		private void EditNote(string caption, RepositoryItemNotes note)
 		{
 			using (ItemDialog itemDialog = new ItemDialog(caption, string.Empty, null, true))
 			{
 				itemDialog.ItemName = note.Text;
 				itemDialog.ItemValue = note.Content;
-				if (itemDialog.ShowDialog(this) != DialogResult.OK) return false;
+				if (itemDialog.ShowDialog(this) != DialogResult.OK) return;
 
 				note.Text = itemDialog.ItemName;
 				note.Content = itemDialog.ItemValue;
@@ -739,7 +738,6 @@ namespace StartComp.Forms
 			}
 			SCDataProvider.WriteNote(new AllListViewItem(note));
 			SwitchView(Repository.Notes, UIPart.ListView, false);
-			return true;
 		}
 
 		private void AddNoteClick(object sender, EventArgs e)
