@@ -135,6 +135,9 @@ namespace StartComp.Forms
 		{
 			MessageBox.Show(Control.FromHandle(messageParentHandle), message, Resources.appCriticalErrorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 			Application.Exit();
+			// A context menu's or a dialog's own message loop may take the quit message, and the
+			// main loop would go on without a window.
+			Environment.Exit(1);
 		}
 
 		#endregion Public methods
