@@ -51,6 +51,11 @@ namespace StartComp.Forms
 		private Repository currentViewMode;
 		private Guid currentUsrGroup;
 		private UIThreadTag currentViewTag;
+
+		/// <summary>
+		/// The feed provider just added or edited, whose headlines the next read takes afresh.
+		/// </summary>
+		private Guid refreshedFeedProvider;
 		private BingSearchEventArgs currentSearch;
 		private WaitForm waitForm;
 		private bool isFillingList;
@@ -205,7 +210,8 @@ namespace StartComp.Forms
 		{
 			using (SettingsForm settingsForm = new SettingsForm(MinWidth, MinHeight))
 			{
-				if (settingsForm.ShowDialog(this) == DialogResult.OK)
+				// OK writes the configuration and Wipe (Abort) deletes it: either way the form takes it anew.
+				if (settingsForm.ShowDialog(this) != DialogResult.Cancel)
 				{
 					ApplyConfiguration();
 					// A removed user group can't stay on show.
@@ -501,7 +507,7 @@ namespace StartComp.Forms
 				AllListViewItem[] items;
 				try
 				{
-					items = SCDataProvider.ReadFeedItems(providers[i].Key, refreshCache);
+					items = SCDataProvider.ReadFeedItems(providers[i].Key, refreshCache || providers[i].Key == refreshedFeedProvider);
 				}
 				catch (Exception ex)
 				{
@@ -515,6 +521,7 @@ namespace StartComp.Forms
 					headlines.Add(item);
 				}
 			}
+			refreshedFeedProvider = Guid.Empty;
 			return headlines.ToArray();
 		}
 
@@ -673,7 +680,7 @@ namespace StartComp.Forms
 			{
 				itemDialog.ItemName = item.Text;
 				itemDialog.ItemValue = item.ItemLink == null ? string.Empty : item.ItemLink.FullName;
-				if (itemDialog.ShowDialog(this) != DialogResult.OK) return;
+				if (itemDialog.ShowDialog(this) != DialogResult.OK || itemDialog.ItemValue.Length == 0) return;
 
 				string path = itemDialog.ItemValue;
 				if (string.Equals(Path.GetExtension(path), ".lnk", StringComparison.OrdinalIgnoreCase))
@@ -781,10 +788,14 @@ namespace StartComp.Forms
 			{
 				itemDialog.ItemName = name;
 				itemDialog.ItemValue = uri == null ? string.Empty : uri.ToString();
-				if (itemDialog.ShowDialog(this) != DialogResult.OK) return;
+				// An empty address is a provider without one; any other must be an absolute URI.
+				Uri address;
+				if (itemDialog.ShowDialog(this) != DialogResult.OK || (!Uri.TryCreate(itemDialog.ItemValue, UriKind.Absolute, out address) && itemDialog.ItemValue.Length > 0)) return;
 
-				SCDataProvider.WriteFeedProvider(new RepositoryItem(itemDialog.ItemName, providerGuid, new Uri(itemDialog.ItemValue)));
+				SCDataProvider.WriteFeedProvider(new RepositoryItem(itemDialog.ItemName, providerGuid, address));
 			}
+			// The provider's cached headlines may come from its old address.
+			refreshedFeedProvider = providerGuid;
 			SwitchView(Repository.Feeds, UIPart.ListView, false);
 		}
 

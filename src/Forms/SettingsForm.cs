@@ -143,7 +143,10 @@ namespace StartComp.Forms
 
 		private void AddUsrGroupClick(object sender, EventArgs e)
 		{
-			if (usrGroupNameBox.Text.Length == 0) return;
+			// The groups pane reads the icon as "file,index" with a number, or no icon at all.
+			string[] icon = usrGroupIconBox.Text.Split(new[] { ',' }, 2);
+			int index;
+			if (usrGroupNameBox.Text.Length == 0 || (usrGroupIconBox.Text.Length > 0 && (icon.Length != 2 || !int.TryParse(icon[1], out index)))) return;
 
 			Guid guid = Guid.NewGuid();
 			configuration.UsrGroups.Add(guid, new AllListViewItem(usrGroupNameBox.Text) { ImageLink = usrGroupIconBox.Text });

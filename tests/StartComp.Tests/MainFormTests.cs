@@ -218,6 +218,11 @@ namespace StartComp.Tests
 				SCMainForm form = StartForm();
 				AllListView list = Open(form, Resources.groupTxtOffice);
 
+				// An empty path stores nothing.
+				AnswerItemDialog("Nothing", string.Empty);
+				Click(list, Resources.addItem);
+				Assert.Equal(0, Registry.CurrentUser.OpenSubKey(GroupsKey + RepositoryInfo.Office).SubKeyCount);
+
 				AnswerItemDialog("Writer", first);
 				Click(list, Resources.addItem);
 				Ui.WaitFor(() => list.Items.Count == 1);
@@ -307,6 +312,22 @@ namespace StartComp.Tests
 				Assert.Equal(new[] { "Gone", "News" }, list.Groups.Cast<ListViewGroup>().Select(g => g.Header));
 				Assert.StartsWith(string.Format(Resources.errorFeedsWorkerThread, string.Empty), list.Groups[0].Items[0].Text);
 				Assert.Equal("Release out", list.Groups[1].Items[0].Text);
+
+				// A provider without an address shows the error item, a new address its headlines at once, and an
+				// address that is no absolute URI is not taken.
+				AnswerItemDialog("Empty", string.Empty);
+				Click(list, Resources.addFeed);
+				Ui.WaitFor(() => list.Groups.Count == 3);
+				Assert.Equal(Resources.feedProviderErrorMessage, list.Groups[0].Items[0].Text);
+				string atom = Path.GetTempFileName();
+				File.WriteAllText(atom, Feeds.Atom("Alpha"));
+				list.Groups[0].Items[0].Selected = true;
+				AnswerItemDialog("Empty", new Uri(atom).ToString());
+				Click(list, Resources.editFeed);
+				Ui.WaitFor(() => list.Groups.Count == 3 && list.Groups[0].Items[0].Text == "Alpha");
+				AnswerItemDialog("Bad", "no address");
+				Click(list, Resources.addFeed);
+				Assert.Equal(3, Registry.CurrentUser.OpenSubKey(GroupsKey + RepositoryInfo.Feeds).SubKeyCount);
 			});
 		}
 
@@ -363,6 +384,24 @@ namespace StartComp.Tests
 				string[] links = Ui.Find<CommandPane>(form).Controls.OfType<CommandLink>().Select(link => link.Text).ToArray();
 				Assert.DoesNotContain(Resources.groupTxtGames, links);
 				Assert.Equal(1, Registry.CurrentUser.OpenSubKey(GroupsKey + RepositoryInfo.Custom).SubKeyCount);
+
+				// An icon the groups pane can't read is not taken; after Wipe the form takes the defaults at once.
+				bool badIconListed = true;
+				Ui.Answer<SettingsForm>(settings =>
+				{
+					Ui.Field<TextBox>(settings, "usrGroupNameBox").Text = "Bad icon";
+					Ui.Field<TextBox>(settings, "usrGroupIconBox").Text = "shell32.dll,x";
+					Ui.Find<Button>(settings, "Add group").PerformClick();
+					badIconListed = Ui.Field<WinLikeListView>(settings, "groupsList").Items.Cast<ListViewItem>().Any(item => item.Text == "Bad icon");
+					Ui.AnswerTaskDialog("Yes");
+					Ui.Find<Button>(settings, Resources.wipeUserAndConfiguration).PerformClick();
+				});
+				SendMessage(form, NativeMethods.WM_SYSCOMMAND, 260);
+
+				Assert.False(badIconListed);
+				Assert.Equal(640, form.Width);
+				Ui.WaitFor(() => Ui.Find<CommandPane>(form).Controls.OfType<CommandLink>().Any(link => link.Text == Resources.groupTxtGames));
+				Assert.DoesNotContain(Ui.Find<CommandPane>(form).Controls.OfType<CommandLink>(), link => link.Text == "Tools");
 			});
 		}
 

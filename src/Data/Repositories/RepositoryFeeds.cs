@@ -31,8 +31,8 @@ namespace StartComp.Data.Repositories
         #endregion
 
         /// <summary>
-        /// Lists all subscriptions sorted by name. A non-GUID subkey name or an empty or malformed
-        /// URL makes the constructors throw for the whole list.
+        /// Lists all subscriptions sorted by name; an empty URL is a subscription without an address.
+        /// A non-GUID subkey name or a malformed URL makes the constructors throw for the whole list.
         /// </summary>
         public IOrderedEnumerable<KeyValuePair<Guid, IRepositoryItem>> ReadRepository() 
         {
@@ -50,7 +50,8 @@ namespace StartComp.Data.Repositories
                 using (RegistryKey itemKey = Registry.CurrentUser.OpenSubKey(itemKeyName, RegistryKeyPermissionCheck.ReadSubTree))
                 {
                     String txt = (String)itemKey.GetValue("name", String.Empty);
-                    Uri xLink = new Uri((String)itemKey.GetValue("url", String.Empty));
+                    String url = (String)itemKey.GetValue("url", String.Empty);
+                    Uri xLink = url.Length == 0 ? null : new Uri(url);
                     feeds.Add(new Guid(repoEntryNames[j]), new RepositoryItem(txt, new Guid(repoEntryNames[j]), xLink));
                 }
             }
@@ -130,7 +131,7 @@ namespace StartComp.Data.Repositories
             using (RegistryKey rootKey = Registry.CurrentUser.CreateSubKey(keyName))
             {
                 rootKey.SetValue("name", repositoryItem.Text);
-                rootKey.SetValue("url", repositoryItem.ItemUri);
+                rootKey.SetValue("url", (object)repositoryItem.ItemUri ?? String.Empty);
             }
         }
 
