@@ -158,7 +158,7 @@ namespace StartComp.Tests
 		}
 
 		[Fact]
-		public void SpecialFoldersShowTheirErrorAndTheProgramGoesOn()
+		public void SpecialFoldersListThreeGroupsAlsoWhereAFolderIsUndefined()
 		{
 			Ui.Run(() =>
 			{
@@ -166,12 +166,10 @@ namespace StartComp.Tests
 				AllListView list = Open(form, Resources.groupTxtSpecialFolders);
 				Ui.WaitFor(() => list.Items.Count > 0);
 
-				// Under Mono the system folders are "", so the read fails; on Windows it lists three groups.
-				if (list.Groups.Count == 0)
-					Assert.StartsWith(string.Format(Resources.errorPrepareUIForViewMode, string.Empty), list.Items[0].Text);
-				else
-					Assert.Equal(new[] { Resources.grCurrentUser, Resources.grPublic, Resources.grSystem }, list.Groups.Cast<ListViewGroup>().Select(g => g.Header));
-				Assert.True(form.Visible);
+				// Under Mono the shared and system folders are "": they are listed without a link.
+				Assert.Equal(new[] { Resources.grCurrentUser, Resources.grPublic, Resources.grSystem }, list.Groups.Cast<ListViewGroup>().Select(g => g.Header));
+				Assert.Equal(15, list.Items.Count);
+				Assert.Equal(15, new StartComp.Data.Container.ContainerSpecialFolders().ReadContainerItems().Length);
 			});
 		}
 

@@ -40,31 +40,30 @@ namespace StartComp.Data.Repositories
             // Desktop
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
             // FileInfo here wraps a folder path, and building it does not check the disk.
-            // GetFolderPath returns an empty string for a folder the system does not define, and
-            // FileInfo throws ArgumentException on an empty path, so each entry needs its folder
-            // to be defined.
+            // GetFolderPath returns an empty string for a folder the system does not define; such
+            // an entry gets no link.
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop, 
-                new System.IO.FileInfo(tmpPath), 0));
+                FolderLink(tmpPath), 0));
 
             // Documents
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
-                new System.IO.FileInfo(tmpPath), 0));
+                FolderLink(tmpPath), 0));
 
             // Music
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
-                new System.IO.FileInfo(tmpPath), 0));
+                FolderLink(tmpPath), 0));
 
             // Pictures
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
-                new System.IO.FileInfo(tmpPath), 0));
+                FolderLink(tmpPath), 0));
 
             // Videos
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyVideos);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
-                new System.IO.FileInfo(tmpPath), 0));
+                FolderLink(tmpPath), 0));
 
             // ************************************ ROOT: utente comune ************************************
 
@@ -73,58 +72,63 @@ namespace StartComp.Data.Repositories
             // The shared entries reuse the current-user resource labels, so only the group
             // descriptor tells the shared Desktop from the user's own.
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop,
-                new System.IO.FileInfo(tmpPath), 1));
+                FolderLink(tmpPath), 1));
 
             // Documents
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
-                new System.IO.FileInfo(tmpPath), 1));
+                FolderLink(tmpPath), 1));
 
             // Music
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonMusic);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
-                new System.IO.FileInfo(tmpPath), 1));
+                FolderLink(tmpPath), 1));
 
             // Pictures
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonPictures);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
-                new System.IO.FileInfo(tmpPath), 1));
+                FolderLink(tmpPath), 1));
 
             // Videos
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonVideos);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
-                new System.IO.FileInfo(tmpPath), 1));
+                FolderLink(tmpPath), 1));
 
             // ************************************ ROOT: sistema ************************************
 
             // Programs
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFiles,
-                new System.IO.FileInfo(tmpPath), 2));
+                FolderLink(tmpPath), 2));
 
             // ProgramsX86
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
             // On a 32-bit system the X86 folders resolve to the same paths as their plain
             // counterparts, so two entries can carry one path.
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFilesX86,
-                new System.IO.FileInfo(tmpPath), 2));
+                FolderLink(tmpPath), 2));
 
             // System
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystem,
-                new System.IO.FileInfo(tmpPath), 2));
+                FolderLink(tmpPath), 2));
 
             // SystemX86
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.SystemX86);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystemX86,
-                new System.IO.FileInfo(tmpPath), 2));
+                FolderLink(tmpPath), 2));
 
             // Windows
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
             imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfWindows,
-                new System.IO.FileInfo(tmpPath), 2));
+                FolderLink(tmpPath), 2));
 
             return imem.ToArray();
+        }
+
+        private static System.IO.FileInfo FolderLink(string folderPath)
+        {
+            return folderPath.Length == 0 ? null : new System.IO.FileInfo(folderPath);
         }
 
         public void WriteRepositoryItem(Interfaces.IRepositoryItem repositoryItem)
