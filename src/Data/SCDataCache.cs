@@ -80,7 +80,7 @@ namespace StartComp.Data
         /// <summary>
         /// Scans linearly because keys compare by reference; a match on group and descriptor yields
         /// the stored tag and its items. An entry whose items are null or empty does not count as
-        /// cached.
+        /// cached, unless its load is still running.
         /// </summary>
         private bool IsGroupCached(ref CacheTag cacheTag, ref AllListViewItem[] itms)
         {
@@ -94,7 +94,7 @@ namespace StartComp.Data
                 {
                     cacheTag = this.CacheDict.ElementAt(i).Key;
                     itms = this.CacheDict[mixedKey];
-                    if (cacheTag != null && itms != null && itms.Count() > 0)
+                    if (cacheTag != null && (cacheTag.IsCachingActive || itms != null && itms.Count() > 0))
                     {
                         return true;
                     }
@@ -105,7 +105,8 @@ namespace StartComp.Data
 
         private void InitCache(CacheTag cacheTag)
         {
-            // The entry starts with null items, which IsGroupCached treats as not yet cached.
+            // The entry starts with null items, which IsGroupCached treats as cached only while the
+            // load runs.
             this.CacheDict.Add(cacheTag, null);
             this.CacheGroup(cacheTag);
         }
@@ -153,12 +154,13 @@ namespace StartComp.Data
                                + @"\"
                                + cacheTag.CacheDescriptor;
 
-                var link = (string)Registry.GetValue(registryKey, "url", string.Empty);
+                // A missing key gives null, not the default.
+                var link = (string)Registry.GetValue(registryKey, "url", string.Empty) ?? string.Empty;
                 // With no url configured, the entry gets a single error item instead of staying
                 // empty.
                 if (link == string.Empty)
                 {
-                    this.CacheDict[cacheTag] = new[] { new AllListViewItem(Resources.feedProviderErrorMessage) };
+                    e.Result = new[] { new AllListViewItem(Resources.feedProviderErrorMessage) };
                     return;
                 }
                 using (var feedReader = XmlReader.Create(link))
@@ -192,24 +194,27 @@ namespace StartComp.Data
                             var item = selectedFormatter.Feed.Items.ElementAt(i);
                             if (item != null)
                             {
-                                // Each entry uses its title and its first link only. A null feed
-                                // item leaves its slot null.
+                                // Each entry uses its title and its first link only, if it has them.
+                                // A null feed item leaves its slot null.
                                 temp[i] = new AllListViewItem(
-                                    new Data.RepositoryItems.RepositoryItem(item.Title.Text, item.Links[0].Uri));
+                                    new Data.RepositoryItems.RepositoryItem(item.Title == null ? string.Empty : item.Title.Text, item.Links.Count == 0 ? null : item.Links[0].Uri));
                             }
                         }
-                        this.CacheDict[cacheTag] = temp;
+                        e.Result = temp;
                         return;
                     }
                 }
             }
             // Every path that did not store feed items ends here with the single error item.
-            this.CacheDict[cacheTag] = new[] { new AllListViewItem(Resources.feedProviderErrorMessage) };
+            e.Result = new[] { new AllListViewItem(Resources.feedProviderErrorMessage) };
         }
 
         private void FeedsWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             var cacheTag = (CacheTag)((BackgroundWorkerEx)sender).Tag;
+            // The items are stored here, on the thread that reads the cache; a failed load stores
+            // the error item.
+            this.CacheDict[cacheTag] = e.Error == null ? (AllListViewItem[])e.Result : new[] { new AllListViewItem(Resources.feedProviderErrorMessage) };
             // Clears the flag set in CacheGroup; LastUpdate keeps the start time.
             this.SetCachingActive(cacheTag, false);
         }

@@ -121,6 +121,16 @@ namespace StartComp.UserInterface
         }
 
         /// <summary>
+        ///   The serialization that ListViewItem's ISerializable calls: the base fields, then
+        ///   those of <see cref="GetObjectData"/>.
+        /// </summary>
+        protected override void Serialize(SerializationInfo info, StreamingContext context)
+        {
+            base.Serialize(info, context);
+            this.GetObjectData(info, context);
+        }
+
+        /// <summary>
         ///   Serializes the <see cref="AllListViewItem"/>.
         /// </summary>
         /// <param name="info">The <see cref="SerializationInfo"/> needed.</param>
@@ -130,8 +140,6 @@ namespace StartComp.UserInterface
         {
             // Write  the visibility value.
             info.AddValue("IsVisible", this.IsVisible);
-            // GetObjectData is not an override of ListViewItem's serialization. A caller through
-            // ISerializable may reach only the base implementation.
             info.AddValue("ImageLink", this.ImageLink);
         }
 

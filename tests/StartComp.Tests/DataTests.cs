@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using StartComp.Data;
 using StartComp.Data.Base;
+using StartComp.Data.Container;
 using StartComp.Data.RepositoryItems;
 using StartComp.Properties;
 using StartComp.Tools;
@@ -170,6 +171,64 @@ namespace StartComp.Tests
 
 			Assert.Equal(Resources.feedProviderErrorMessage, SCDataProvider.ReadFeedItems(empty, true).Single().Text);
 			Assert.Equal(Resources.feedProviderErrorMessage, SCDataProvider.ReadFeedItems(notFeed, true).Single().Text);
+		}
+
+		[Fact]
+		public void HeadlinesWithoutLinkOrTitleAreKept()
+		{
+			Ui.ResetRegistry();
+			string rss = Path.GetTempFileName();
+			File.WriteAllText(rss, Feeds.Rss("Linked").Replace("</channel>", "<item><title>No link</title></item><item><description>d</description></item></channel>"));
+			Guid provider = Guid.NewGuid();
+			SCDataProvider.WriteFeedProvider(new RepositoryItem("R", provider, new Uri(rss)));
+
+			AllListViewItem[] items = SCDataProvider.ReadFeedItems(provider, true);
+			Assert.Equal(new[] { "Linked", "No link", string.Empty }, items.Select(item => item.Text));
+			Assert.Null(((RepositoryItem)items[1].Tag).ItemUri);
+			Assert.Equal(new[] { "Linked", "No link", string.Empty }, new ContainerFeeds().ReadContainerItems(provider).Select(item => item.Text));
+		}
+
+		[Fact]
+		public void FeedCacheLoadsOnceAndStoresTheErrorItemForAnUnreadableFeed()
+		{
+			Ui.Run(() =>
+			{
+				string rss = Path.GetTempFileName();
+				File.WriteAllText(rss, Feeds.Rss("One"));
+				Guid feed = Guid.NewGuid(), gone = Guid.NewGuid();
+				SCDataProvider.WriteFeedProvider(new RepositoryItem("R", feed, new Uri(rss)));
+				SCDataProvider.WriteFeedProvider(new RepositoryItem("Gone", gone, new Uri(rss + ".gone")));
+				SCDataCache cache = new SCDataCache();
+
+				// The load ends on this thread, so it is still running at the second call.
+				CacheTag loading = new CacheTag(Group.Feeds, feed);
+				Assert.Null(cache.GetCachedGroup(loading, false));
+				Assert.Null(cache.GetCachedGroup(loading, false));
+				Ui.WaitFor(() => !loading.IsCachingActive);
+				Assert.Equal("One", cache.GetCachedGroup(loading, false).Single().Text);
+
+				CacheTag failing = new CacheTag(Group.Feeds, gone);
+				Assert.Null(cache.GetCachedGroup(failing, false));
+				Ui.WaitFor(() => !failing.IsCachingActive);
+				Assert.Equal(Resources.feedProviderErrorMessage, cache.GetCachedGroup(failing, false).Single().Text);
+			});
+		}
+
+		[Fact]
+		public void ListItemsSerializeWithTheirImageLinkAndVisibility()
+		{
+			AllListViewItem item = new AllListViewItem("Picture") { ImageLink = "http://example.com/thumb.jpg", IsVisible = false };
+			System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			using (MemoryStream stream = new MemoryStream())
+			{
+				formatter.Serialize(stream, item);
+				stream.Position = 0;
+				AllListViewItem copy = (AllListViewItem)formatter.Deserialize(stream);
+
+				Assert.Equal("Picture", copy.Text);
+				Assert.Equal(item.ImageLink, copy.ImageLink);
+				Assert.False(copy.IsVisible);
+			}
 		}
 
 		private static AllListViewItem Note(string title, DateTime created, DateTime modified)

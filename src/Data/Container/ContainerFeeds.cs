@@ -68,7 +68,8 @@ namespace StartComp.Data.Container
             // Registry.GetValue needs the full path with the hive name, hence the root key's text
             // is prefixed.
             string containerKeyName = Microsoft.Win32.Registry.CurrentUser + @"\" + string.Format(@"Software\StartComp\Groups\{0}\{1}", Containers.Feeds, containerGuid);
-            string containerItemURL = (string)Microsoft.Win32.Registry.GetValue(containerKeyName, "url", string.Empty);
+            // A feed id without a key gives null, not the default.
+            string containerItemURL = (string)Microsoft.Win32.Registry.GetValue(containerKeyName, "url", string.Empty) ?? string.Empty;
 
             // No stored address yields a single entry carrying the error message instead of an
             // empty list.
@@ -107,8 +108,9 @@ namespace StartComp.Data.Container
                     for (int i = 0; i < feedFormatter.Feed.Items.Count(); i++)
                     {
                         var itm = feedFormatter.Feed.Items.ElementAt(i);
+                        // An entry without a link has no address, one without a title an empty text.
                         if (itm != null)
-                            items.Add(new ContainerItem.ContainerItem(itm.Title.Text, containerGuid.Value, itm.Links[0].Uri));
+                            items.Add(new ContainerItem.ContainerItem(itm.Title == null ? string.Empty : itm.Title.Text, containerGuid.Value, itm.Links.Count == 0 ? null : itm.Links[0].Uri));
                     }
                     return items.ToArray();
                 }

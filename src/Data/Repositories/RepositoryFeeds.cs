@@ -62,7 +62,8 @@ namespace StartComp.Data.Repositories
 
         /// <summary>
         /// Here the parameter is the feed's own GUID and selects which subscription to fetch. A
-        /// missing URL returns a single item carrying the error message instead of throwing.
+        /// missing URL or subscription returns a single item carrying the error message instead of
+        /// throwing.
         /// </summary>
         public IRepositoryItem[] ReadRepositoryItems(Guid? repositoryGuid = null)
         {
@@ -71,7 +72,8 @@ namespace StartComp.Data.Repositories
             // HKEY_CURRENT_USER root is formatted into the string.
             string keyName = String.Format(@"{0}\{1}{2}\{3}", Registry.CurrentUser, RegistryFunctions.startCompKeyGroups, RepositoryInfo.Feeds, repositoryGuid);
 
-            string uri = (String)Registry.GetValue(keyName, "url", String.Empty);
+            // GetValue gives null, not the default, when the subscription's key is gone.
+            string uri = (String)Registry.GetValue(keyName, "url", String.Empty) ?? String.Empty;
 
             if (uri.Length == 0) {
                 return (new RepositoryItem[] { new RepositoryItem(Resources.feedProviderErrorMessage) });
@@ -108,9 +110,9 @@ namespace StartComp.Data.Repositories
                         SyndicationItem itm = formatter.Feed.Items.ElementAt(i);
                         if (itm != null)
                         {
-                            // Each headline links to its first link only; an item without links or
-                            // title throws here.
-                            rItems.Add(new RepositoryItem(itm.Title.Text, (Guid)repositoryGuid, itm.Links[0].Uri));
+                            // Each headline links to its first link only; an item without links has
+                            // no address, one without a title an empty text.
+                            rItems.Add(new RepositoryItem(itm.Title == null ? String.Empty : itm.Title.Text, (Guid)repositoryGuid, itm.Links.Count == 0 ? null : itm.Links[0].Uri));
                         }
                     }
                     return rItems.ToArray();
