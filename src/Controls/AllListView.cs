@@ -35,6 +35,13 @@ namespace StartComp.Controls
 			ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(AllListViewItemSelectionChanged);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			// The timer would otherwise still fire, and call into the disposed list.
+			if (disposing) ChangeSelectedItemFontTimer.Dispose();
+			base.Dispose(disposing);
+		}
+
 		#region -------------------- Public Properties ---------------------
 
 		public bool LockColumnSize

@@ -18,6 +18,7 @@ namespace StartComp.Controls
 		private List<Control> controlsToSkip;
 		private bool shieldIconDisplayed;
 		private Bitmap image;
+		private IntPtr imageIcon;
 
 		public event EventHandler ClickHandler;
 
@@ -194,8 +195,12 @@ namespace StartComp.Controls
 
 		private void SetImage()
 		{
-			// GetHicon creates a new icon handle on every call.
-			NativeMethods.SendMessage(Handle, NativeMethods.BM_SETIMAGE, NativeMethods.IMAGE_ICON, (int)(Image != null ? Image.GetHicon() : IntPtr.Zero));
+			// GetHicon creates a new icon handle on every call; the button shows it until the next
+			// one is set, so the one before is destroyed then, and the last when Image is cleared.
+			IntPtr previousIcon = imageIcon;
+			imageIcon = Image != null ? Image.GetHicon() : IntPtr.Zero;
+			NativeMethods.SendMessage(Handle, NativeMethods.BM_SETIMAGE, NativeMethods.IMAGE_ICON, (int)imageIcon);
+			if (previousIcon != IntPtr.Zero) NativeMethods.DestroyIcon(previousIcon);
 		}
 	}
 }

@@ -96,7 +96,7 @@ namespace StartComp.Controls
 
 			// Composition and colour changes are forwarded without consuming the message, so base
 			// processing still runs.
-			if (NativeMethods.WM_DWMCOMPOSITIONCHANGED == m.Msg || 0x031F == m.Msg) OnDwmCompositionChanged();
+			if (NativeMethods.WM_DWMCOMPOSITIONCHANGED == m.Msg || 0x0320 == m.Msg) OnDwmCompositionChanged();
 
 			if (NativeMethods.WM_HOTKEY == m.Msg) OnHotkey();
 

@@ -238,7 +238,10 @@ namespace StartComp.Controls
 			searchImage.Image = this.TextEntered ? Resources._24_searchActive : Resources._24_searchInactive;
 			// Italic font marks an empty box showing the hint, and regular font is used once text
 			// is typed.
+			// The font it replaces was made here too, and is disposed.
+			Font previousFont = searchTextbox.Font;
 			searchTextbox.Font = this.TextEntered ? new Font(searchTextbox.Font, FontStyle.Regular) : new Font(searchTextbox.Font, FontStyle.Italic);
+			previousFont.Dispose();
 
 			base.OnTextChanged(e);
 		}

@@ -50,8 +50,9 @@ namespace StartComp.Controls
 		public void ResetSystemMenu()
 		{
 			// Passing 1 restores the default menu, so every item added or removed through this
-			// wrapper is undone.
+			// wrapper is undone; that destroys the copy, so the wrapper takes the new one.
 			NativeMethods.GetSystemMenu(hwndSysMenuOwner, 1);
+			sysMenu = NativeMethods.GetSystemMenu(hwndSysMenuOwner, 0);
 		}
 
 		public bool AppendSeparator()

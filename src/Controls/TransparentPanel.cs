@@ -37,17 +37,15 @@ namespace StartComp.Controls
 		{
 			// Painting fills the whole client area with the alpha colour, replacing any background
 			// drawing.
-			using (Graphics localGraphics = e.Graphics)
-			{
-				// Use Graphics instance from PaintEventArgs, because
-				// it is optimized for drawing to control's surface.
+			Graphics localGraphics = e.Graphics;
+			// Use Graphics instance from PaintEventArgs, because
+			// it is optimized for drawing to control's surface; it stays the framework's to dispose.
 
-				// Create new brush for drawing
-				using (SolidBrush brush = new SolidBrush(Color.FromArgb(opacity, brushColor)))
-				{
-					// Draw rectangle filling the entire area of the Panel.
-					localGraphics.FillRectangle(brush, 0, 0, this.Width, this.Height);
-				}
+			// Create new brush for drawing
+			using (SolidBrush brush = new SolidBrush(Color.FromArgb(opacity, brushColor)))
+			{
+				// Draw rectangle filling the entire area of the Panel.
+				localGraphics.FillRectangle(brush, 0, 0, this.Width, this.Height);
 			}
 		}
 

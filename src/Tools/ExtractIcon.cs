@@ -107,7 +107,11 @@ namespace StartComp.Tools
             }
 
             // The 32x32 shell icon is scaled down into a 24x24 square, keeping its aspect ratio.
-            return MakeIcon(extractedIcon.ToBitmap(), 24, true);
+            using (extractedIcon)
+            using (Bitmap extractedBitmap = extractedIcon.ToBitmap())
+            {
+                return MakeIcon(extractedBitmap, 24, true);
+            }
         }
 
         /// <summary>
@@ -197,7 +201,11 @@ namespace StartComp.Tools
 
             if (icon != null)
             {
-                icon = ExtractIcon.MakeIcon(icon.ToBitmap(), 24, true);
+                using (Icon smallIcon = icon)
+                using (Bitmap smallBitmap = smallIcon.ToBitmap())
+                {
+                    icon = ExtractIcon.MakeIcon(smallBitmap, 24, true);
+                }
             }
 
             return icon;
@@ -339,9 +347,14 @@ namespace StartComp.Tools
             graphic.DrawImage(img, thumbStartX, thumbStartY, thumbWidth, thumbHeight);
             graphic.Flush();
 
-            // GetHicon creates a native icon handle that this method never destroys. The Bitmap
-            // and Graphics are not disposed either.
-            return Icon.FromHandle(square.GetHicon());
+            // The icon is cloned from the native handle that GetHicon creates, which is then
+            // destroyed with the Graphics and the Bitmap.
+            IntPtr hIcon = square.GetHicon();
+            Icon icon = (Icon)Icon.FromHandle(hIcon).Clone();
+            NativeMethods.DestroyIcon(hIcon);
+            graphic.Dispose();
+            square.Dispose();
+            return icon;
         }
     }
 }

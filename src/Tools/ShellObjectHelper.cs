@@ -14,15 +14,16 @@ namespace StartComp.Tools
         /// <returns>The target path of the shortcut.</returns>
         public static string GetTargetLocationFromLnk(string fileName)
         {
-            ShellObject shellObj = ShellObject.FromParsingName(fileName);
-
-            if (shellObj != null)
+            using (ShellObject shellObj = ShellObject.FromParsingName(fileName))
             {
-                var link = new ShellLink(shellObj.NativeShellItem2);
-                if (link != null)
+                if (shellObj != null)
                 {
-                    return link.TargetLocation;
-                }          
+                    var link = new ShellLink(shellObj.NativeShellItem2);
+                    if (link != null)
+                    {
+                        return link.TargetLocation;
+                    }          
+                }
             }
 
             // An empty string, not null, is returned when no shell object is obtained.

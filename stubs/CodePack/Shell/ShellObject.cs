@@ -7,7 +7,7 @@ namespace Microsoft.WindowsAPICodePack.Shell
 	/// <summary>
 	/// A file or folder of the file system.
 	/// </summary>
-	public class ShellObject : IShellItem2
+	public class ShellObject : IShellItem2, IDisposable
 	{
 		protected ShellObject(string parsingName)
 		{
@@ -46,6 +46,13 @@ namespace Microsoft.WindowsAPICodePack.Shell
 			}
 
 			return new ShellObject(fullPath);
+		}
+
+		/// <summary>
+		/// Releases the shell item; the stand-in holds only the path, so there is nothing to free.
+		/// </summary>
+		public void Dispose()
+		{
 		}
 	}
 }
