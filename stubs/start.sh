@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Stand-in for starting StartComp on Windows 7: runs the built StartComp.exe under Mono through
-# the Win7Host launcher, with the regedit.exe stand-in on PATH and the stand-in web server
+# the Win7Host launcher, in the regedit.exe stand-in's folder and with the stand-in web server
 # (downloads.example and the Bing SOAP service) reached through http_proxy. Builds nothing.
 #
 #   stubs/start.sh [arguments for StartComp]
@@ -35,10 +35,8 @@ then
 fi
 
 regedit="$(newest "$root"/stubs/Regedit/bin/*/net48/regedit.exe)"
-if [ -n "$regedit" ]
+if [ -z "$regedit" ]
 then
-	export PATH="$(dirname "$regedit"):$PATH"
-else
 	echo "start.sh: no built regedit.exe; exporting settings will fail" >&2
 fi
 
@@ -91,6 +89,13 @@ fi
 
 # Every request goes to the stand-in web server, none to the real network.
 export http_proxy="http://127.0.0.1:$port"
+
+# The settings' Export starts regedit.exe through the shell, which on Windows finds it in the
+# Windows folder and under Mono in the current folder.
+if [ -n "$regedit" ]
+then
+	cd "$(dirname "$regedit")"
+fi
 
 if [ -z "${DISPLAY:-}" ] && command -v xvfb-run > /dev/null
 then

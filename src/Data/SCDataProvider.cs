@@ -552,9 +552,9 @@ namespace StartComp.Data
                         using (Process process = new Process())
                         {
                             process.StartInfo.FileName = "regedit.exe";
-                            // UseShellExecute false starts regedit directly; the wait blocks the
-                            // UI thread until the export ends.
-                            process.StartInfo.UseShellExecute = false;
+                            // Started through the shell, which asks for the elevation that regedit
+                            // needs under UAC; the wait blocks the UI thread until the export ends.
+                            process.StartInfo.UseShellExecute = true;
                             process.StartInfo.Arguments = argument;
                             process.Start();
                             process.WaitForExit();
