@@ -106,8 +106,8 @@ namespace StartComp.Data
         private void InitCache(CacheTag cacheTag)
         {
             // The entry starts with null items, which IsGroupCached treats as cached only while the
-            // load runs.
-            this.CacheDict.Add(cacheTag, null);
+            // load runs; a tag whose group has no loader is set again, not added twice.
+            this.CacheDict[cacheTag] = null;
             this.CacheGroup(cacheTag);
         }
 

@@ -211,6 +211,11 @@ namespace StartComp.Tests
 				Assert.Null(cache.GetCachedGroup(failing, false));
 				Ui.WaitFor(() => !failing.IsCachingActive);
 				Assert.Equal(Resources.feedProviderErrorMessage, cache.GetCachedGroup(failing, false).Single().Text);
+
+				// A group without a loader stays uncached, and asking again does not fail.
+				CacheTag unloaded = new CacheTag(Group.Notes);
+				Assert.Null(cache.GetCachedGroup(unloaded, false));
+				Assert.Null(cache.GetCachedGroup(unloaded, false));
 			});
 		}
 
