@@ -22,7 +22,7 @@ namespace StartComp.Controls
 		/// Vertical space given to each divider in the layout. The divider itself is only
 		/// DistBetweenCtrls high.
 		/// </summary>
-		private const int CommandDivider = 4;
+		private const int CommandDividerSpacing = 4;
 		private int commandLinkCount;
 		private int commandDividerCount;
 		private bool isMouseOver;
@@ -91,9 +91,9 @@ namespace StartComp.Controls
 			// Release unmanaged resources
 			for (int i = Controls.Count - 1; i >= 0; i--)
 			{
-				Control Control = Controls[i];
-				Control.Dispose();
-				Control = null;
+				Control control = Controls[i];
+				control.Dispose();
+				control = null;
 			}
 
 			Controls.Clear();
@@ -134,9 +134,9 @@ namespace StartComp.Controls
 				// Release unmanaged resources
 				for (int i = Controls.Count - 1; i >= 0; i--)
 				{
-					Control Control = Controls[i];
-					Control.Dispose();
-					Control = null;
+					Control control = Controls[i];
+					control.Dispose();
+					control = null;
 				}
 				Controls.Clear();
 				
@@ -180,7 +180,7 @@ namespace StartComp.Controls
 					(this.commandLinkCount * DistBetweenCtrls)
 					+ (this.commandLinkCount * CommandLinkHeight)
 					+ DistBetweenCtrls
-					+ (this.commandDividerCount * CommandDivider)
+					+ (this.commandDividerCount * CommandDividerSpacing)
 					);
 
 			cmdLnk.Image = RepositoryInfo.RepositoryImage(guid);
@@ -214,7 +214,7 @@ namespace StartComp.Controls
 					(this.commandLinkCount * DistBetweenCtrls)
 					+ (this.commandLinkCount * CommandLinkHeight)
 					+ DistBetweenCtrls
-					+ (this.commandDividerCount * CommandDivider)
+					+ (this.commandDividerCount * CommandDividerSpacing)
 					);
 
 			cmdLnk.Image = image;
@@ -247,7 +247,7 @@ namespace StartComp.Controls
 					(this.commandLinkCount * DistBetweenCtrls)
 					+ (this.commandLinkCount * CommandLinkHeight)
 					+ DistBetweenCtrls
-					+ (this.commandDividerCount * CommandDivider)
+					+ (this.commandDividerCount * CommandDividerSpacing)
 					);
 
 			divider.Size = new Size(CommandDividerWidth, DistBetweenCtrls);
@@ -262,21 +262,21 @@ namespace StartComp.Controls
 
 		private void FixChildControlsWidth()
 		{
-			int i = 0;
+			int childWidth = 0;
 			if (ScrollBarInfo.IsScrollBarVisible(Handle, NativeMethods.OBJID.OBJID_VSCROLL))
 			{
 				// Leaves 24 px when the vertical scrollbar shows and 8 px when it does not, minus
 				// 1 in both cases. For example, width 200 gives 175 or 191.
-				i = Width - 24 - 1;
+				childWidth = Width - 24 - 1;
 			}
 			else
 			{
-				i = Width - 8 - 1;
+				childWidth = Width - 8 - 1;
 			}
 			
 			foreach (Control ctrl in Controls)
 			{
-				ctrl.Width = i;
+				ctrl.Width = childWidth;
 			}
 		}
 	}

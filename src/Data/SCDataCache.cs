@@ -84,16 +84,16 @@ namespace StartComp.Data
         /// </summary>
         private bool IsGroupCached(ref CacheTag cacheTag, ref AllListViewItem[] itms)
         {
-            CacheTag mixedKey = null;
+            CacheTag entryKey = null;
             for (int i = 0; i < this.CacheDict.Count; i++)
             {
-                KeyValuePair<CacheTag, AllListViewItem[]> mixedItem = this.CacheDict.ElementAt(i);
-                mixedKey = mixedItem.Key;
-                if (mixedKey.CacheGroup == cacheTag.CacheGroup
-                    && mixedKey.CacheDescriptor == cacheTag.CacheDescriptor)
+                KeyValuePair<CacheTag, AllListViewItem[]> entry = this.CacheDict.ElementAt(i);
+                entryKey = entry.Key;
+                if (entryKey.CacheGroup == cacheTag.CacheGroup
+                    && entryKey.CacheDescriptor == cacheTag.CacheDescriptor)
                 {
                     cacheTag = this.CacheDict.ElementAt(i).Key;
-                    itms = this.CacheDict[mixedKey];
+                    itms = this.CacheDict[entryKey];
                     if (cacheTag != null && (cacheTag.IsCachingActive || itms != null && itms.Count() > 0))
                     {
                         return true;

@@ -17,7 +17,7 @@ namespace StartComp.Forms
 		/// <summary>
 		/// browseFilter, when given, adds a button that picks the value with an open file dialog.
 		/// </summary>
-		public ItemDialog(string caption, string valueLabel, string browseFilter, bool multiline)
+		public ItemDialog(string caption, string valueCaption, string browseFilter, bool multiline)
 		{
 			Text = caption;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -28,7 +28,7 @@ namespace StartComp.Forms
 			ClientSize = new Size(400, multiline ? 230 : 110);
 
 			Label nameLabel = new Label() { Text = Resources.lbl_name, Location = new Point(10, 12), AutoSize = true };
-			Label valueLabel2 = new Label() { Text = valueLabel, Location = new Point(10, 42), AutoSize = true };
+			Label valueLabel = new Label() { Text = valueCaption, Location = new Point(10, 42), AutoSize = true };
 			nameTextBox.SetBounds(80, 10, 310, 20);
 			valueTextBox.SetBounds(80, 40, browseFilter == null ? 310 : 270, multiline ? 140 : 20);
 			valueTextBox.Multiline = multiline;
@@ -42,7 +42,7 @@ namespace StartComp.Forms
 			AcceptButton = okButton;
 			CancelButton = cancelButton;
 
-			Controls.AddRange(new Control[] { nameLabel, nameTextBox, valueLabel2, valueTextBox, okButton, cancelButton });
+			Controls.AddRange(new Control[] { nameLabel, nameTextBox, valueLabel, valueTextBox, okButton, cancelButton });
 
 			if (browseFilter != null)
 			{

@@ -75,8 +75,8 @@ namespace StartComp.Data.Repositories
                         FileInfo fileInfo = new FileInfo(lnk);
                         // The flag is stored as a DWORD 0 or 1; any other stored value counts as
                         // not favorite, and a non-integer value makes the cast throw.
-                        bool am = ((int)itemKey.GetValue("isFavorite", (int)0) == (int)1);
-                        itmList.Add(new RepositoryItem(txt, new Guid(id), this.RepositoryGuid, fileInfo, am));
+                        bool isFavorite = ((int)itemKey.GetValue("isFavorite", 0) == 1);
+                        itmList.Add(new RepositoryItem(txt, new Guid(id), this.RepositoryGuid, fileInfo, isFavorite));
                     }
                     else
                         Registry.CurrentUser.DeleteSubKeyTree(keyName);

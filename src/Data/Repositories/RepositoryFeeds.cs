@@ -51,8 +51,8 @@ namespace StartComp.Data.Repositories
                 {
                     String txt = (String)itemKey.GetValue("name", String.Empty);
                     String url = (String)itemKey.GetValue("url", String.Empty);
-                    Uri xLink = url.Length == 0 ? null : new Uri(url);
-                    feeds.Add(new Guid(repoEntryNames[j]), new RepositoryItem(txt, new Guid(repoEntryNames[j]), xLink));
+                    Uri feedUri = url.Length == 0 ? null : new Uri(url);
+                    feeds.Add(new Guid(repoEntryNames[j]), new RepositoryItem(txt, new Guid(repoEntryNames[j]), feedUri));
                 }
             }
             return feeds.OrderBy(itm => itm.Value.Text) ;

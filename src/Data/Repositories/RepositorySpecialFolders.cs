@@ -27,7 +27,7 @@ namespace StartComp.Data.Repositories
         /// </summary>
         public Interfaces.IRepositoryItem[] ReadRepositoryItems(Guid? repositoryGuid = null)
         {
-            List<Interfaces.IRepositoryItem> imem = new List<Interfaces.IRepositoryItem>();
+            List<Interfaces.IRepositoryItem> items = new List<Interfaces.IRepositoryItem>();
             string tmpPath;
 
             // in ciò che segue, il parametro groupDescriptor ha i seguenti significati:
@@ -42,27 +42,27 @@ namespace StartComp.Data.Repositories
             // FileInfo here wraps a folder path, and building it does not check the disk.
             // GetFolderPath returns an empty string for a folder the system does not define; such
             // an entry gets no link.
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop, 
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop, 
                 FolderLink(tmpPath), 0));
 
             // Documents
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
                 FolderLink(tmpPath), 0));
 
             // Music
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
                 FolderLink(tmpPath), 0));
 
             // Pictures
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
                 FolderLink(tmpPath), 0));
 
             // Videos
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.MyVideos);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
                 FolderLink(tmpPath), 0));
 
             // ************************************ ROOT: utente comune ************************************
@@ -71,59 +71,59 @@ namespace StartComp.Data.Repositories
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
             // The shared entries reuse the current-user resource labels, so only the group
             // descriptor tells the shared Desktop from the user's own.
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDesktop,
                 FolderLink(tmpPath), 1));
 
             // Documents
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfDocuments,
                 FolderLink(tmpPath), 1));
 
             // Music
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonMusic);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfMusic,
                 FolderLink(tmpPath), 1));
 
             // Pictures
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonPictures);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfPictures,
                 FolderLink(tmpPath), 1));
 
             // Videos
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonVideos);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfVideos,
                 FolderLink(tmpPath), 1));
 
             // ************************************ ROOT: sistema ************************************
 
             // Programs
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFiles,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFiles,
                 FolderLink(tmpPath), 2));
 
             // ProgramsX86
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
             // On a 32-bit system the X86 folders resolve to the same paths as their plain
             // counterparts, so two entries can carry one path.
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFilesX86,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfProgramFilesX86,
                 FolderLink(tmpPath), 2));
 
             // System
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystem,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystem,
                 FolderLink(tmpPath), 2));
 
             // SystemX86
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.SystemX86);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystemX86,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfSystemX86,
                 FolderLink(tmpPath), 2));
 
             // Windows
             tmpPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
-            imem.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfWindows,
+            items.Add(new RepositoryItems.RepositoryItemSpecialFolders(Properties.Resources.sfWindows,
                 FolderLink(tmpPath), 2));
 
-            return imem.ToArray();
+            return items.ToArray();
         }
 
         private static System.IO.FileInfo FolderLink(string folderPath)

@@ -28,7 +28,7 @@ namespace StartComp.Data.Repositories
 
         public Interfaces.IRepositoryItem[] ReadRepositoryItems(Guid? repositoryGuid = null)
         {
-            List<Interfaces.IRepositoryItem> imem = new List<Interfaces.IRepositoryItem>();
+            List<Interfaces.IRepositoryItem> items = new List<Interfaces.IRepositoryItem>();
             string[] subKeysName;
             string cKey;
 
@@ -40,7 +40,7 @@ namespace StartComp.Data.Repositories
                 subKeysName = storeKey.GetSubKeyNames();
             }
 
-            string tmpStr, text;
+            string link, text;
             bool isFavorite;
             System.IO.FileInfo itemLink;
             Guid itemGuid;
@@ -49,20 +49,20 @@ namespace StartComp.Data.Repositories
                 cKey = "Software\\StartComp\\Groups\\" + "\\" + RepositoryGuid.ToString() + "\\" + item;
                 using (RegistryKey groupKey = Registry.CurrentUser.OpenSubKey(cKey, RegistryKeyPermissionCheck.ReadSubTree))
                 {
-                    tmpStr = (string)groupKey.GetValue("link", string.Empty);
+                    link = (string)groupKey.GetValue("link", string.Empty);
                     // An entry whose link is empty or whose file no longer exists is deleted from
                     // the registry during the read, so reading also prunes the group.
-                    if (tmpStr.Length != 0 && System.IO.File.Exists(tmpStr) == true)
+                    if (link.Length != 0 && System.IO.File.Exists(link) == true)
                     {
                         text = (string)groupKey.GetValue("name", string.Empty);
-                        itemLink = new System.IO.FileInfo(tmpStr);
+                        itemLink = new System.IO.FileInfo(link);
                         // WriteRepositoryItem stores the flag as an int, which matches this
                         // unboxing cast; any value other than 1 reads as false.
                         isFavorite = ((int)groupKey.GetValue("isFavorite", 0) == 1 ? true : false);
                         // Subkey names must be GUID strings; any other name makes the constructor
                         // throw FormatException.
                         itemGuid = new Guid(item);
-                        imem.Add(new RepositoryItems.RepositoryItem(text, itemGuid, RepositoryGuid, itemLink, isFavorite));
+                        items.Add(new RepositoryItems.RepositoryItem(text, itemGuid, RepositoryGuid, itemLink, isFavorite));
                     }
                     else
                     {
@@ -71,7 +71,7 @@ namespace StartComp.Data.Repositories
                 }
             }
 
-            return imem.ToArray();
+            return items.ToArray();
         }
 
         public void WriteRepositoryItem(Interfaces.IRepositoryItem repositoryItem)
