@@ -302,7 +302,7 @@ namespace StartComp.Controls
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			// While columns are locked, this Ctrl key combination is swallowed.
-			if (e.KeyValue == 107 && e.Modifiers == System.Windows.Forms.Keys.Control && LockColumnSize)
+			if (e.KeyCode == System.Windows.Forms.Keys.Add && e.Modifiers == System.Windows.Forms.Keys.Control && LockColumnSize)
 			{
 				e.Handled = true;
 				return;

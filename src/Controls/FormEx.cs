@@ -155,7 +155,7 @@ namespace StartComp.Controls
 		protected void InstallHotKey(Keys key, NativeMethods.MOD fsmodifiers)
 		{
 			// Register a hotkey.
-			bool f = NativeMethods.RegisterHotKey(this.Handle, this.GetHashCode(), (uint)(int)fsmodifiers, (uint)(int)key);
+			bool f = NativeMethods.RegisterHotKey(this.Handle, this.GetHashCode(), (uint)fsmodifiers, (uint)key);
 		}
 
 		protected void UninstallHotKey()

@@ -137,8 +137,7 @@ namespace StartComp.Controls
 		{
 			// The GDI bitmap handle is created here and passed to the menu.
 			IntPtr hbitmapUnchecked = bitmap.GetHbitmap();
-			bool bSucces = SetMenuItemBitmap(position, hbitmapUnchecked, posIsCommand);
-			return bSucces;
+			return SetMenuItemBitmap(position, hbitmapUnchecked, posIsCommand);
 		}
 
 		public bool VerifyItemId(int id)

@@ -84,9 +84,9 @@ namespace StartComp.Data
                     // The custom container group is always hidden in the standard list; its
                     // children are listed separately by user-group visibility.
                     if (s == RepositoryInfo.GuidCustom)
-                        configuration.StdGroupsVisibility.Add(s, Convert.ToInt32(0));
+                        configuration.StdGroupsVisibility.Add(s, 0);
                     else
-                        configuration.StdGroupsVisibility.Add(s, (int)registryKey.GetValue(s.ToString(), Convert.ToInt32(1)));
+                        configuration.StdGroupsVisibility.Add(s, (int)registryKey.GetValue(s.ToString(), 1));
                 }
             }
             using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(strgCompUsrGroupsVisibilityRegistryLocation, RegistryKeyPermissionCheck.ReadSubTree))
@@ -96,7 +96,7 @@ namespace StartComp.Data
                 {
                     // Each value name must parse as a Guid, or the Guid constructor throws; a
                     // duplicate key in the dictionary also throws.
-                    configuration.UsrGroupsVisibility.Add(new Guid(name), (int)registryKey.GetValue(name, Convert.ToInt32(1)));
+                    configuration.UsrGroupsVisibility.Add(new Guid(name), (int)registryKey.GetValue(name, 1));
                 }
             }
             // User groups load last, after both visibility maps are filled.

@@ -115,9 +115,9 @@ namespace StartComp.UserInterface
             : base(info, context)
         {
             // Read the isVisible value from the info argument.
-            this.isVisible = (bool)info.GetBoolean("IsVisible");
+            this.isVisible = info.GetBoolean("IsVisible");
             // The keys here must match those written in GetObjectData, or deserialization throws.
-            this.imageLink = (string)info.GetString("ImageLink");
+            this.imageLink = info.GetString("ImageLink");
         }
 
         /// <summary>
