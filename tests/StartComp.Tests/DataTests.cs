@@ -58,7 +58,7 @@ namespace StartComp.Tests
 	}
 
 	/// <summary>
-	/// The rules the jobs rest on: configuration, groups, feeds, sorting and the update check.
+	/// The rules the main form rests on: configuration, groups, feeds, sorting and the update check.
 	/// </summary>
 	public class DataTests
 	{

@@ -18,7 +18,7 @@ using Xunit;
 namespace StartComp.Tests
 {
 	/// <summary>
-	/// Each job through the main form as Program builds it.
+	/// What a user does through the main form, built as Program builds it.
 	/// </summary>
 	public class MainFormTests
 	{
