@@ -170,12 +170,12 @@ namespace StartComp.Controls
 			if (grpId != null)
 			{
 				lvGrp.IGroupId = grpId.Value;
-				int lResult = NativeMethods.SendMessage(lstvwgrp.ListView.Handle, NativeMethods.LVM_SETGROUPINFO, grpId.Value, ref lvGrp);
+				NativeMethods.SendMessage(lstvwgrp.ListView.Handle, NativeMethods.LVM_SETGROUPINFO, grpId.Value, ref lvGrp);
 			}
 			else
 			{
 				lvGrp.IGroupId = groupIndex;
-				int lResult = NativeMethods.SendMessage(lstvwgrp.ListView.Handle, NativeMethods.LVM_SETGROUPINFO, groupIndex, ref lvGrp);
+				NativeMethods.SendMessage(lstvwgrp.ListView.Handle, NativeMethods.LVM_SETGROUPINFO, groupIndex, ref lvGrp);
 			}
 
 			lstvwgrp.ListView.Refresh();
@@ -217,7 +217,7 @@ namespace StartComp.Controls
 			else
 			{
 				lvGrp.IGroupId = groupIndex;
-				int lResult = NativeMethods.SendMessage(lstvwgrp.ListView.Handle, NativeMethods.LVM_SETGROUPINFO, groupIndex, ref lvGrp);
+				NativeMethods.SendMessage(lstvwgrp.ListView.Handle, NativeMethods.LVM_SETGROUPINFO, groupIndex, ref lvGrp);
 			}
 		}
 

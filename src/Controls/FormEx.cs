@@ -155,17 +155,17 @@ namespace StartComp.Controls
 		protected void InstallHotKey(Keys key, NativeMethods.MOD fsmodifiers)
 		{
 			// Register a hotkey.
-			bool f = NativeMethods.RegisterHotKey(this.Handle, this.GetHashCode(), (uint)fsmodifiers, (uint)key);
+			NativeMethods.RegisterHotKey(this.Handle, this.GetHashCode(), (uint)fsmodifiers, (uint)key);
 		}
 
 		protected void UninstallHotKey()
 		{
-			bool f = NativeMethods.UnregisterHotKey(this.Handle, this.GetHashCode());
+			NativeMethods.UnregisterHotKey(this.Handle, this.GetHashCode());
 		}
 
 		protected void SetToForeground()
 		{
-			bool f = NativeMethods.SetForegroundWindow(this.Handle);
+			NativeMethods.SetForegroundWindow(this.Handle);
 		}
 
 		#endregion Class Methods

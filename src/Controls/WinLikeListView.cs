@@ -46,7 +46,7 @@ namespace StartComp.Controls
 			// Set the theming for the object letting the basic system shine through.
 			if (!Initialized)
 			{
-				int f = NativeMethods.SetWindowTheme(this.Handle, "explorer", null);
+				NativeMethods.SetWindowTheme(this.Handle, "explorer", null);
 				Initialized = true;
 			}
 

@@ -64,7 +64,7 @@ namespace StartComp.Tools
                 bool result = false;
                 // The returned HRESULT is ignored. If the call fails, result stays false, which
                 // means no composition.
-                int response = NativeMethods.DwmIsCompositionEnabled(out result);
+                NativeMethods.DwmIsCompositionEnabled(out result);
                 return result;
             }
         }
